@@ -104,6 +104,7 @@ public static class Program
 {
     public static void Start()
     {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.scenes.Clear();
         Engine.scenes.Add(Level.Build);
         Engine.Load(0);
@@ -111,7 +112,6 @@ public static class Program
 
     static void Main()
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Start();
         Frames(1);
         Print();
@@ -123,7 +123,7 @@ public static class Program
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        var n = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+        var n = words.Skip(1).Select(float.Parse).ToArray();
         if (words[0] == "wait") Frames((int)n[0]);
         else if (words[0] == "load") { LevelManager.instance.LoadLevel((int)n[0]); Frames(1); }
         else

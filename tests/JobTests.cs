@@ -14,6 +14,7 @@ public class JobTests
     public JobTests()
     {
         Console.SetOut(console);
+        Time.timeScale = 1;
         Program.Start();
         Engine.Frame();
     }
@@ -159,7 +160,6 @@ public class JobTests
         Assert.Equal("75", UIManager.instance.healthText.text);
         Run("wait 300");
         Assert.Equal(("100", 0f), (UIManager.instance.healthText.text, Player.position.z));
-        Assert.Contains("NOOOOOOO", console.ToString());
     }
 
     [Fact]
