@@ -155,6 +155,7 @@ public class JobTests
     public void TakeDamageAndRespawn()
     {
         Run("wait 310");
+        Object.Destroy(Enemies[1].gameObject);
         Player.position = Enemies[0].transform.position + Vector3.right;
         Run("wait 10");
         Assert.Equal("75", UIManager.instance.healthText.text);
