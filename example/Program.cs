@@ -39,7 +39,7 @@ public static class Level
         holder.AddComponent<Recoil>();
         var camera = Make("Camera", Vector3.zero, holder, "MainCamera");
         camera.AddComponent<Camera>();
-        camera.AddComponent<CameraRotate>().mouseSensitivity = 60;
+        camera.AddComponent<CameraRotate>().mouseSensitivity = 1;
         var weaponPos = Make("WeaponPos", new Vector3(0.3f, -0.3f, 0.5f), camera);
         weaponPos.AddComponent<Animator>();
         shooting.weaponPos = weaponPos.transform;
@@ -118,7 +118,6 @@ public static class Program
         for (string line; (line = Console.ReadLine()) != null; Print()) Run(line);
     }
 
-    // "Name values frames", as the README tells.
     public static void Run(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);

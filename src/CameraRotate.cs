@@ -15,7 +15,7 @@ public class CameraRotate : MonoBehaviour
 
     private void Update()
     {
-        Vector2 mouseDelta = InputManager.instance.controls.Main.Rotate.ReadValue<Vector2>() * mouseSensitivity * Time.deltaTime;
+        Vector2 mouseDelta = InputManager.instance.controls.Main.Rotate.ReadValue<Vector2>() * mouseSensitivity;
         xRotation -= mouseDelta.y;
         // Clamped so the camera cannot pitch past straight up or down and flip over.
         xRotation = Mathf.Clamp(xRotation, -90f, 90f);

@@ -108,6 +108,7 @@ public class Shooting : MonoBehaviour
 
     IEnumerator ReloadCorutine()
     {
+        Gun gun = this.gun;
         gun.animator.SetTrigger("Reload");
         weaponPos.GetComponentInChildren<Animator>().SetTrigger("Reload");
         // Ammo moves after reloadTime - 1 seconds and another second then passes, so the whole

@@ -23,7 +23,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object =>
             Engine.objects.SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 
-        // Clones the hierarchy; fields that point into it are pointed at the clone, and a List gets its own copy.
+        // Clones the hierarchy, pointing its fields and Lists at the clones.
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);

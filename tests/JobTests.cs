@@ -125,6 +125,8 @@ public class JobTests
         Run("wait 20");
         Assert.Equal("24 / 47", Ammo);
         Assert.Contains("sound: Reload", console.ToString());
+        Run("wait 70", "Shoot", "Reload", "Rotate 45 0", "TakeWeapon", "wait 130");
+        Assert.Equal(24, Find("Pistol").GetComponent<Gun>().currentPatrons);
     }
 
     [Theory]
