@@ -20,9 +20,9 @@ public class EnemySpawn : MonoBehaviour
         {
             for (int i = 0; i < enemyCount; i++)
             {
-                float generatedRadius = Random.Range(0f, 360f);
+                float generatedAngle = Random.Range(0f, 360f);
                 // Enemies land on a circle of radius radiusSpawn, at the spawner's height.
-                Vector3 generatedPos = new Vector3(Mathf.Cos(generatedRadius) * radiusSpawn, 0, Mathf.Sin(generatedRadius) * radiusSpawn);
+                Vector3 generatedPos = new Vector3(Mathf.Cos(generatedAngle) * radiusSpawn, 0, Mathf.Sin(generatedAngle) * radiusSpawn);
 
                 Instantiate(enemy, transform.position + generatedPos, Quaternion.Euler(0, 0, 0));
             }

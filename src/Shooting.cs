@@ -26,7 +26,7 @@ public class Shooting : MonoBehaviour
     public int currentPatrons;
     public int maxPatrons;
 
-    Coroutine isReloadCorutine;
+    Coroutine reloadCoroutine;
 
     void Start()
     {
@@ -43,7 +43,7 @@ public class Shooting : MonoBehaviour
     {
         // While a reload coroutine runs, nothing else here runs: there is no aim animation and no
         // firing.
-        if (isReloadCorutine != null) return;
+        if (reloadCoroutine != null) return;
 
         //Aiming
         if (gun) weaponPos.GetComponent<Animator>().SetFloat("Aim", InputManager.instance.controls.Main.Aim.ReadValue<float>());
@@ -101,12 +101,12 @@ public class Shooting : MonoBehaviour
         // Skips when the reserve is empty or the magazine already holds a full magazine of its
         // calibre.
         if (gun.currentPatrons == calibres[System.Array.IndexOf(calibresName, gun.Caliber), 0]) return;
-        if (isReloadCorutine != null) return;
+        if (reloadCoroutine != null) return;
 
-        isReloadCorutine = StartCoroutine(ReloadCorutine());
+        reloadCoroutine = StartCoroutine(ReloadCoroutine());
     }
 
-    IEnumerator ReloadCorutine()
+    IEnumerator ReloadCoroutine()
     {
         Gun gun = this.gun;
         gun.animator.SetTrigger("Reload");
@@ -145,24 +145,24 @@ public class Shooting : MonoBehaviour
                 // A negative value means the reserve exceeds the gap. Size 24 with 10 loaded and
                 // 20 reserve gives -6, so 14 move. Otherwise all the reserve moves, so 5 reserve
                 // gives 15 loaded.
-                int reminding = calibres[System.Array.IndexOf(calibresName, gun.Caliber), 0] - calibres[System.Array.IndexOf(calibresName, gun.Caliber), 1] - gun.currentPatrons;
+                int remaining = calibres[System.Array.IndexOf(calibresName, gun.Caliber), 0] - calibres[System.Array.IndexOf(calibresName, gun.Caliber), 1] - gun.currentPatrons;
 
-                if (reminding >= 0)
+                if (remaining >= 0)
                 {
                     gun.currentPatrons += calibres[System.Array.IndexOf(calibresName, gun.Caliber), 1];
                     calibres[System.Array.IndexOf(calibresName, gun.Caliber), 1] -= calibres[System.Array.IndexOf(calibresName, gun.Caliber), 1];
                 }
-                else if (reminding < 0)
+                else if (remaining < 0)
                 {
-                    gun.currentPatrons += calibres[System.Array.IndexOf(calibresName, gun.Caliber), 1] + reminding;
-                    calibres[System.Array.IndexOf(calibresName, gun.Caliber), 1] -= calibres[System.Array.IndexOf(calibresName, gun.Caliber), 1] + reminding;
+                    gun.currentPatrons += calibres[System.Array.IndexOf(calibresName, gun.Caliber), 1] + remaining;
+                    calibres[System.Array.IndexOf(calibresName, gun.Caliber), 1] -= calibres[System.Array.IndexOf(calibresName, gun.Caliber), 1] + remaining;
                 }
             }
         }
 
         DisplayPatrons();
         yield return new WaitForSeconds(1);
-        isReloadCorutine = null;
+        reloadCoroutine = null;
     }
 
     void Use()
