@@ -24,7 +24,7 @@ public class EnemySpawn : MonoBehaviour
                 // Enemies land on a circle of radius radiusSpawn, at the spawner's height.
                 Vector3 generatedPos = new Vector3(Mathf.Cos(generatedAngle) * radiusSpawn, 0, Mathf.Sin(generatedAngle) * radiusSpawn);
 
-                Instantiate(enemy, transform.position + generatedPos, Quaternion.Euler(0, 0, 0));
+                Instantiate(enemy, transform.position + generatedPos, Quaternion.identity);
             }
             // The first wave is always 2. Later waves have 1 to 4, because the int upper bound is
             // exclusive.
