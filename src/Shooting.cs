@@ -193,11 +193,9 @@ public class Shooting : MonoBehaviour
 
                 // The dropped gun takes the picked-up gun's position and rotation on the weapons
                 // table.
-                Vector3 pos = hitWeapon.transform.position;
-                Quaternion rot = hitWeapon.transform.rotation;
                 gun.transform.SetParent(tableForWeapons);
-                gun.transform.position = pos;
-                gun.transform.rotation = rot;
+                gun.transform.position = hitWeapon.transform.position;
+                gun.transform.rotation = hitWeapon.transform.rotation;
                 gun.gameObject.layer = 9;
                 gun.GetComponent<Collider>().enabled = true;
 
